@@ -1,0 +1,9 @@
+namespace MDSDBLib
+{
+    /// <summary>
+    /// Base of the MDSDBLib types that travel in service requests and responses.
+    /// </summary>
+    public class DbTypeBase
+    {
+    }
+}
