@@ -46,11 +46,11 @@ namespace MDWSAccess
         {
             get
             {
-                // The file is re-read on every get while the value stays null or empty, e.g. if
-                // the configured value is an empty string.
+                // The file is read on the first get; its value goes through the setter, so it ends
+                // with "/" like an assigned one.
                 if (string.IsNullOrEmpty(m_szRootUrl))
                 {
-                    m_szRootUrl = GetConfigData("MDService.RootUrl", "http://localhost:8088/MDService/");
+                    RootUrl = GetConfigData("MDService.RootUrl", "http://localhost:8088/MDService/");
                 }
                 return m_szRootUrl;
             }

@@ -31,6 +31,8 @@ namespace MDWSAccess.Tests
                 Assert.Equal(DEFAULT_URL, new CXDBService().RootUrl);
                 File.WriteAllText(szFile, "<settings><key name=\"MDService.RootUrl\" value=\"http://localhost:9090/Docs/\"/></settings>");
                 Assert.Equal("http://localhost:9090/Docs/", new CXDBService().RootUrl);
+                File.WriteAllText(szFile, "<settings><key name=\"MDService.RootUrl\" value=\"http://localhost:9090/Docs\"/></settings>");
+                Assert.Equal("http://localhost:9090/Docs/", new CXDBService().RootUrl);
             }
             finally
             {
