@@ -6,7 +6,7 @@ using MDWSAccess;
 namespace MDWSAccess.Example
 {
     /// <summary>
-    /// Calls every job of CXDBService against the service at the default RootUrl and prints what came back.
+    /// Calls every method of CXDBService against the service at the default RootUrl and prints what came back.
     /// </summary>
     class Program
     {

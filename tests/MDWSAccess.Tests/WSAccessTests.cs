@@ -12,7 +12,7 @@ using Xunit;
 namespace MDWSAccess.Tests
 {
     /// <summary>
-    /// The jobs that need no running service: the address, the argument checks and the failure path.
+    /// What needs no running service: the address, the argument checks and the failure path.
     /// </summary>
     public class WSAccessTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace MDWSAccess.Tests
 {
     /// <summary>
-    /// The service jobs through CXDBService at the default RootUrl, against the stand-in started by
+    /// The service calls through CXDBService at the default RootUrl, against the stand-in started by
     /// stubs/XDBService/start.sh and the data of its XDBService.sql.
     /// </summary>
     public class XDBServiceTests
